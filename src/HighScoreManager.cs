@@ -6,6 +6,33 @@ using System.Collections.Generic;
 public class HighScoreManager : MonoBehaviour
 {
     public HighScore[] highScoreList;
+    public ScoreContainer[] rows;           //the rows of the high-score screen
+    public InputField nameField;             //where the player types a name
+    public Text errorText;
+
+    void Start()
+    {
+        DownloadHighscores();
+    }
+
+    /// <summary>
+    /// The submit button: a free name uploads the run's total seconds and restarts.
+    /// </summary>
+    public void submitName()
+    {
+        if (!nameAvailable(nameField.text))
+        {
+            errorText.text = "error: name taken";
+        }
+        else if (scoreManager.instance == null)
+        {
+            errorText.text = "error: no run to submit";
+        }
+        else
+        {
+            StartCoroutine(AddNewHighscore(nameField.text, (int)scoreManager.instance.totalTime, scoreManager.instance.deathCount, errorText));
+        }
+    }
 
     /// <summary>
     /// Score encoding: time * 1000 + deaths, subtracted from 2,000,000,000 so faster runs with
@@ -57,6 +84,7 @@ public class HighScoreManager : MonoBehaviour
             if (string.IsNullOrEmpty(www.error))
             {
                 print("Upload Successful");
+                DownloadHighscores();
             }
             else
             {
@@ -69,7 +97,11 @@ public class HighScoreManager : MonoBehaviour
 
     public void DownloadHighscores()
     {
-        StartCoroutine("DownloadHighscoresFromDataBase");
+        foreach (ScoreContainer row in rows)
+        {
+            row.waitToLoad();
+        }
+        StartCoroutine("DownloadHighscoresFromDataBase", errorText);
     }
 
     public IEnumerator DownloadHighscoresFromDataBase(Text errorText)
@@ -80,6 +112,13 @@ public class HighScoreManager : MonoBehaviour
         {
             string r = www.text;
             interpretResults(r);
+            for (int i = 0; i < rows.Length; i++)
+            {
+                if (i < highScoreList.Length)
+                    rows[i].loadingText(highScoreList[i].name, highScoreList[i].deaths.ToString(), highScoreList[i].time.ToString());
+                else
+                    rows[i].loadingText("", "", "");
+            }
         }
         else
         {
