@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cinemachine;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 using static Play;
 

@@ -36,10 +36,10 @@ namespace UnityEngine
         {
             get
             {
-                for (Transform t = transform; t != null; t = t.parent)
-                    if (t.GetComponent<Rigidbody2D>() != null)
-                        return t.GetComponent<Rigidbody2D>();
-                return null;
+                Rigidbody2D r = null;
+                for (Transform t = transform; r == null && t != null; t = t.parent)
+                    r = t.GetComponent<Rigidbody2D>();
+                return r;
             }
         }
 

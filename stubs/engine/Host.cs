@@ -148,7 +148,8 @@ namespace UnityEngine
         // A prefab is an asset: kept across loads, never updated or found.
         public static GameObject MakePrefab(GameObject g)
         {
-            objects.RemoveAll(o => g.Tree().Contains(o));
+            List<GameObject> tree = g.Tree().ToList();
+            objects.RemoveAll(tree.Contains);
             return g;
         }
 
@@ -311,14 +312,14 @@ namespace UnityEngine
                 if (r.bodyType != RigidbodyType2D.Static && r.velocity != Vector2.zero)
                     r.transform.position += (Vector3)(r.velocity * Time.deltaTime);
             Collider2D[] colliders = Object.FindObjectsOfType<Collider2D>().Where(Solid).ToArray();
+            Rigidbody2D[] bodies = colliders.Select(c => c.body).ToArray();
             var now = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
-                    Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D ra = a.body, rb = b.body;
-                    if ((ra == null || ra != rb) && (Dynamic(ra) || Dynamic(rb)) && a.Overlaps(b))
-                        now.Add((a, b));
+                    Rigidbody2D ra = bodies[i], rb = bodies[j];
+                    if ((ra == null || ra != rb) && (Dynamic(ra) || Dynamic(rb)) && colliders[i].Overlaps(colliders[j]))
+                        now.Add((colliders[i], colliders[j]));
                 }
             List<(Collider2D, Collider2D)> before = touching;
             touching = now;
