@@ -115,7 +115,7 @@ public class GameManager : MonoBehaviour
             sliderFill.color = player.chargeOut ? Color.red : Color.green;      //sets the color of the slider based on chargeout
         }
 
-        if (player.active || ReplayManager.instance.replayMode)
+        if (player.active || (ReplayManager.instance != null && ReplayManager.instance.replayMode))
         {
             spaceToContinue.SetActive(false);
         }
@@ -137,7 +137,7 @@ public class GameManager : MonoBehaviour
                 transitioning = true;
                 StartCoroutine(screenTransition.instance.fadeOut(Application.loadedLevel - 2, 0.055f));
             }
-            else if (ReplayManager.instance.replayMode && !transitioning && lazyReplayTimer > 1f)
+            else if (ReplayManager.instance != null && ReplayManager.instance.replayMode && !transitioning && lazyReplayTimer > 1f)
             {
                 // Recorded runs are dropped on leaving the replay, so the next level starts with
                 // an empty list.

@@ -82,6 +82,14 @@ public class GameTests
         Assert.Equal(1, scoreManager.instance.deathCount);
         Assert.NotSame(player, Find<playerMovement>("hand"));
         Assert.True(Find<AudioSource>("backgroundMusic").isPlaying);
+
+        // With no replay manager present, space still restarts after a crash.
+        Crash();
+        Object.Destroy(ReplayManager.instance.gameObject);
+        ReplayManager.instance = null;
+        Host.Frame();
+        Press("space");
+        Assert.Equal(2, scoreManager.instance.deathCount);
     }
 
     [Fact]
