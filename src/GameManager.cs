@@ -101,14 +101,14 @@ public class GameManager : MonoBehaviour
         if (player.active)
         {
             counter += Time.deltaTime;
-            float c = Mathf.Floor(counter);
-            // Example: counter 12.347 gives c = 12 and m = floor(1234.7 % 100) = 34, shown as
+            float sec = Mathf.Floor(counter);
+            // Example: counter 12.347 gives sec = 12 and hecs = floor(1234.7 % 100) = 34, shown as
             // "Time: 12.34".
-            float m = Mathf.Floor((counter * 100) % 100);
+            float hecs = Mathf.Floor((counter * 100) % 100);
 
             if (text != null)
             {
-                text.text = "Time: " + c + "." + m.ToString("00");
+                text.text = "Time: " + sec + "." + hecs.ToString("00");
             }
             // dampenStrength is clamped to 0..100, so this maps it to 0..1.
             s.value = player.dampenStrength / 100;

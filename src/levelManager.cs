@@ -23,10 +23,10 @@ public class levelManager : MonoBehaviour
         {
             // This is a per-iteration copy, so each listener captures its own index rather than
             // the final i.
-            int tempInt = i;
+            int levelIndex = i;
             // levels needs at least as many entries as there are buttons.
             buttons[i].GetComponentInChildren<Text>().text = (i + 1) + "." + levels[i].levelName;
-            buttons[i].onClick.AddListener(() => selectLevel(tempInt));
+            buttons[i].onClick.AddListener(() => selectLevel(levelIndex));
         }
     }
 
