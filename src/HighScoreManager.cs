@@ -110,8 +110,7 @@ public class HighScoreManager : MonoBehaviour
         yield return www;
         if (string.IsNullOrEmpty(www.error))
         {
-            string r = www.text;
-            interpretResults(r);
+            interpretResults(www.text);
             for (int i = 0; i < rows.Length; i++)
             {
                 if (i < highScoreList.Length)
@@ -127,11 +126,11 @@ public class HighScoreManager : MonoBehaviour
         }
     }
 
-    void interpretResults(string r)
+    void interpretResults(string response)
     {
         // The response has one entry per line and '|'-separated fields, with the name first and
         // the encoded score second.
-        string[] entryList = r.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+        string[] entryList = response.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
         highScoreList = new HighScore[entryList.Length];
         for (int i = 0; i < entryList.Length; i++)
         {
